@@ -87,6 +87,7 @@ namespace NorviRex
 		{
 			InitializeComponent();
 			WhenTime.Value = DateTime.Now;
+			NowRadioButton.Checked = true;
 			if (!Config.OptionsAdministratorTab) OptionsTabControl.TabPages.Remove(AdministratorTabPage);
 			if (!Config.OptionsNotificationTab) OptionsTabControl.TabPages.Remove(NotificationTabPage);
 			if (!Config.OptionsTimerTab) OptionsTabControl.TabPages.Remove(TimerTabPage);
@@ -292,6 +293,7 @@ namespace NorviRex
 			// OKFormButton
 			// 
 			this.OKFormButton.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+			this.OKFormButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.OKFormButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.OKFormButton.Font = new System.Drawing.Font("Tahoma", 11F);
 			this.OKFormButton.Location = new System.Drawing.Point(276, 290);
