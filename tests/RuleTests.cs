@@ -73,18 +73,27 @@ namespace NorviRex.Tests
 		}
 
 		[Fact]
-		public void TimedFiringActsThenReschedulesWithoutExit()
+		public void RepeatStaysAndActsAgainAtTheSameInterval()
+		{
+			MainForm Main = Start();
+			Options(Main).InMilliseconds = 300;
+			Options(Main).RepeatCheckBox.Checked = true;
+
+			Click(Main, "StandbyButton");
+
+			Assert.True(WaitFor(() => PowerRecords().Length >= 2));
+			Assert.True(PowerRecords().All(Record => Record == "standby"));
+			Assert.False(Main.IsDisposed);
+		}
+
+		[Fact]
+		public void TimeOfDayFiringActsExitsAndReschedulesForTomorrow()
 		{
 			Form Open = new Form();
 			Open.Show();
 
-			Shutdown.DoShutdown(Shutdown.ShutdownAction.Standby, 300, false);
-			Assert.True(WaitFor(() => PowerRecords().Length >= 2));
-			Assert.True(PowerRecords().All(Record => Record == "standby"));
-			Assert.False(Open.IsDisposed);
-
-			Shutdown.ShutdownTimer.Dispose();
 			Shutdown.DoShutdown(Shutdown.ShutdownAction.Hibernate, DateTime.Now.AddMilliseconds(300), true);
+
 			Assert.True(WaitFor(() => PowerRecords().Contains("hibernate")));
 			Assert.True(WaitFor(() => Shutdown.ShutdownAtDateTime > DateTime.Now.AddHours(23)));
 			Assert.True(Open.IsDisposed);
