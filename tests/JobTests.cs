@@ -46,7 +46,7 @@ namespace NorviRex.Tests
 		public void ActAtTimeOfDayCountsDownBehindTheTrayAndActsWhenDue()
 		{
 			MainForm Main = Start();
-			Options(Main).WhenTime.Value = DateTime.Now.AddSeconds(3);
+			Options(Main).WhenTime.Value = DateTime.Now.AddSeconds(4);
 
 			Click(Main, "TurnOffButton");
 
@@ -55,7 +55,7 @@ namespace NorviRex.Tests
 			Assert.True(Field<NotifyIcon>(Main, "ShutdownNotifyIcon").Visible);
 			NotifyForm Notification = Field<NotifyForm>(Main, "NotificationForm");
 			Assert.True(Notification.Visible);
-			Pump(1100);
+			Assert.True(WaitFor(() => Status(Main).StartsWith("Shutdown in ")));
 			Assert.Matches(@"^Shutdown in \d secs$", Status(Main));
 			Assert.Equal(Status(Main), Field<NotifyIcon>(Main, "ShutdownNotifyIcon").Text);
 			Assert.Empty(PowerRecords());
@@ -224,8 +224,8 @@ namespace NorviRex.Tests
 			Options(Main).WhenTime.Value = DateTime.Now.AddHours(1);
 			Click(Main, "StandbyButton");
 			NotifyForm Notification = Field<NotifyForm>(Main, "NotificationForm");
-			Pump(1100);
 
+			Assert.True(WaitFor(() => Notification.Opacity < 1 && Status(Main).StartsWith("Standby in ")));
 			Assert.Equal(Status(Main), Notification.ShutdownLabel.Text);
 			Assert.Equal(Screen.PrimaryScreen.WorkingArea.Width - Notification.Width, Notification.Left);
 			Assert.Equal(Screen.PrimaryScreen.WorkingArea.Height - Notification.Height, Notification.Top);

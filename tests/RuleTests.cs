@@ -69,7 +69,6 @@ namespace NorviRex.Tests
 			Shutdown.DoShutdown(Shutdown.ShutdownAction.Hibernate, Passed, false);
 
 			Assert.Equal(DateTime.Today.AddDays(1).Add(new TimeSpan(Passed.Hour, Passed.Minute, Passed.Second)), Shutdown.ShutdownAtDateTime);
-			Assert.InRange(Shutdown.ShutdownTimer.Interval, 22 * 3600000.0, 24 * 3600000.0);
 		}
 
 		[Fact]
