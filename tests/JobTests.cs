@@ -59,7 +59,9 @@ namespace NorviRex.Tests
 			Assert.Matches(@"^Shutdown in \d secs$", Status(Main));
 			Assert.Equal(Status(Main), Field<NotifyIcon>(Main, "ShutdownNotifyIcon").Text);
 			Assert.Empty(PowerRecords());
-			Assert.True(WaitFor(() => PowerRecords().Length == 1 && Main.IsDisposed));
+			Assert.True(WaitForExit());
+			Assert.True(Main.IsDisposed && Notification.IsDisposed);
+			Assert.True(WaitFor(() => PowerRecords().Length == 1));
 			Assert.Equal("shutdown -s -t 00", PowerRecords()[0]);
 		}
 
@@ -74,8 +76,9 @@ namespace NorviRex.Tests
 			Assert.Contains("Delayed shutdown of " + Requester + " scheduled to be performed in 600 milliseconds.", EventLogText());
 			Assert.False(Main.Visible);
 			Assert.Empty(PowerRecords());
-			Assert.True(WaitFor(() => PowerRecords().Length == 1 && Main.IsDisposed));
-			Assert.Equal("hibernate", PowerRecords()[0]);
+			Assert.True(WaitForExit());
+			Assert.True(Main.IsDisposed);
+			Assert.Equal(new[] { "hibernate" }, PowerRecords());
 		}
 
 		[Fact]

@@ -93,9 +93,10 @@ namespace NorviRex.Tests
 
 			Shutdown.DoShutdown(Shutdown.ShutdownAction.Hibernate, DateTime.Now.AddMilliseconds(300), true);
 
-			Assert.True(WaitFor(() => PowerRecords().Contains("hibernate")));
-			Assert.True(WaitFor(() => Shutdown.ShutdownAtDateTime > DateTime.Now.AddHours(23)));
+			Assert.True(WaitForExit());
 			Assert.True(Open.IsDisposed);
+			Assert.Contains("hibernate", PowerRecords());
+			Assert.True(WaitFor(() => Shutdown.ShutdownAtDateTime > DateTime.Now.AddHours(23)));
 		}
 
 		[Fact]

@@ -35,7 +35,9 @@ namespace NorviRex.Tests
 		public void Dispose()
 		{
 			if (Shutdown.ShutdownTimer != null) Shutdown.ShutdownTimer.Dispose();
-			foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray()) Open.Dispose();
+			// Application.Exit holds this lock while it closes the forms, so a timer's exit ends first.
+			lock (Application.OpenForms)
+				foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray()) Open.Dispose();
 		}
 
 		protected static MainForm Start()
@@ -72,6 +74,17 @@ namespace NorviRex.Tests
 			DateTime Until = DateTime.Now.AddSeconds(10);
 			while (!Condition() && DateTime.Now < Until) Pump(20);
 			return Condition();
+		}
+
+		/// <summary>
+		/// Waits for a timer's Application.Exit to close every form. Under Mono it closes them on
+		/// the timer's thread, so this thread sleeps meanwhile instead of handling their messages.
+		/// </summary>
+		protected static bool WaitForExit()
+		{
+			DateTime Until = DateTime.Now.AddSeconds(10);
+			while (Application.OpenForms.Count > 0 && DateTime.Now < Until) Thread.Sleep(20);
+			lock (Application.OpenForms) return Application.OpenForms.Count == 0;
 		}
 
 		protected static string EventLogText()
