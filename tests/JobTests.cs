@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -10,6 +11,9 @@ namespace NorviRex.Tests
 	/// </summary>
 	public class JobTests : TestBase
 	{
+		/// <summary>The thread that closed the main window: the program's loop ends only when it is the window's own.</summary>
+		Thread ClosedOn;
+
 		[Fact]
 		public void StartOpensTheMainWindowWithItsActionsEnabled()
 		{
@@ -46,6 +50,7 @@ namespace NorviRex.Tests
 		public void ActAtTimeOfDayCountsDownBehindTheTrayAndActsWhenDue()
 		{
 			MainForm Main = Start();
+			Main.Disposed += delegate { ClosedOn = Thread.CurrentThread; };
 			Options(Main).WhenTime.Value = DateTime.Now.AddSeconds(4);
 
 			Click(Main, "TurnOffButton");
@@ -59,16 +64,16 @@ namespace NorviRex.Tests
 			Assert.Matches(@"^Shutdown in \d secs$", Status(Main));
 			Assert.Equal(Status(Main), Field<NotifyIcon>(Main, "ShutdownNotifyIcon").Text);
 			Assert.Empty(PowerRecords());
-			Assert.True(WaitForExit());
-			Assert.True(Main.IsDisposed && Notification.IsDisposed);
-			Assert.True(WaitFor(() => PowerRecords().Length == 1));
+			Assert.True(WaitFor(() => PowerRecords().Length == 1 && Main.IsDisposed && Notification.IsDisposed));
 			Assert.Equal("shutdown -s -t 00", PowerRecords()[0]);
+			Assert.Same(Thread.CurrentThread, ClosedOn);
 		}
 
 		[Fact]
 		public void ActAfterDelayLogsTheDelayAndActsWhenDue()
 		{
 			MainForm Main = Start();
+			Main.Disposed += delegate { ClosedOn = Thread.CurrentThread; };
 			Options(Main).InMilliseconds = 600;
 
 			Click(Main, "HibernateButton");
@@ -76,9 +81,9 @@ namespace NorviRex.Tests
 			Assert.Contains("Delayed shutdown of " + Requester + " scheduled to be performed in 600 milliseconds.", EventLogText());
 			Assert.False(Main.Visible);
 			Assert.Empty(PowerRecords());
-			Assert.True(WaitForExit());
-			Assert.True(Main.IsDisposed);
-			Assert.Equal(new[] { "hibernate" }, PowerRecords());
+			Assert.True(WaitFor(() => PowerRecords().Length == 1 && Main.IsDisposed));
+			Assert.Equal("hibernate", PowerRecords()[0]);
+			Assert.Same(Thread.CurrentThread, ClosedOn);
 		}
 
 		[Fact]

@@ -60,6 +60,7 @@ namespace NorviRex
 				NotificationForm.Show();
 				
 				Shutdown.DoShutdown(ShutdownHow, this.OptionsDialog.WhenTime.Value, !OptionsDialog.RepeatCheckBox.Checked);
+				Shutdown.ShutdownTimer.SynchronizingObject = this;
 			}
 			else if (this.OptionsDialog.InRadioButton.Checked)
 			{
@@ -69,6 +70,7 @@ namespace NorviRex
 				StatusTimer.Enabled = true;
 				
 				Shutdown.DoShutdown(ShutdownHow, this.OptionsDialog.InMilliseconds, !OptionsDialog.RepeatCheckBox.Checked);
+				Shutdown.ShutdownTimer.SynchronizingObject = this;
 			}
 		}
 		
