@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using NorviRex;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// One after another on one thread: Mono's windows, like the program's, belong to the thread that made the first.
+[assembly: CollectionBehavior(DisableTestParallelization = true, MaxParallelThreads = 1)]
 
 namespace NorviRex.Tests
 {
