@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using NorviRex;
 using Xunit;
 
-// One after another on one thread: Mono's windows, like the program's, belong to the thread that made the first.
+// Mono hands calls from other threads to the thread that first used Windows Forms, so the tests
+// run one after another on one thread, as the program's windows do.
 [assembly: CollectionBehavior(DisableTestParallelization = true, MaxParallelThreads = 1)]
 
 namespace NorviRex.Tests
