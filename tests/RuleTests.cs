@@ -100,15 +100,16 @@ namespace NorviRex.Tests
 		}
 
 		[Fact]
-		public void LatestTimedCallDecidesWhatAFiringDoes()
+		public void ANewTimedCallStopsThePendingTimerAndOnlyItActs()
 		{
 			Shutdown.DoShutdown(Shutdown.ShutdownAction.Hibernate, 300, false);
-			System.Timers.Timer First = Shutdown.ShutdownTimer;
-			Shutdown.DoShutdown(Shutdown.ShutdownAction.Standby, 600000, false);
+			Shutdown.DoShutdown(Shutdown.ShutdownAction.Restart, DateTime.Now.AddMilliseconds(300), false);
+			Shutdown.DoShutdown(Shutdown.ShutdownAction.Standby, 3000, false);
 
+			Pump(1000);
+			Assert.Empty(PowerRecords());
 			Assert.True(WaitFor(() => PowerRecords().Length > 0));
-			First.Dispose();
-			Assert.Equal("standby", PowerRecords()[0]);
+			Assert.Equal(new[] { "standby" }, PowerRecords());
 		}
 
 		[Fact]

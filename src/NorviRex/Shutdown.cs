@@ -100,8 +100,8 @@ namespace NorviRex
 
 		#region Timed Shutdown
 		/// <summary>
-		/// Both timed overloads share these statics, so the values from the latest call are the
-		/// ones used when a timer fires.
+		/// Both timed overloads share these statics and one timer: a new call stops the pending
+		/// timer, so only the latest call's action fires.
 		/// </summary>
 		public static DateTime ShutdownAtDateTime;
 		public static System.Timers.Timer ShutdownTimer;
@@ -127,6 +127,8 @@ namespace NorviRex
 			ShutdownAtDateTime = AtDateTime;
 			ShutdownTimedHow = ShutdownHow;
 			ShutdownTimedExitAfterShutdown = ExitAfterShutdown;
+			if(ShutdownTimer != null)
+				ShutdownTimer.Dispose();
 			ShutdownTimer = new System.Timers.Timer(Milliseconds);
 			ShutdownTimer.Elapsed += new ElapsedEventHandler(ShutdownAtTimerEvent);
 			ShutdownTimer.Enabled = true;
@@ -142,6 +144,8 @@ namespace NorviRex
 
 			ShutdownTimedHow = ShutdownHow;
 			ShutdownTimedExitAfterShutdown = ExitAfterShutdown;
+			if(ShutdownTimer != null)
+				ShutdownTimer.Dispose();
 			ShutdownTimer = new System.Timers.Timer(MillisecondsInterval);
 			ShutdownTimer.Elapsed += new ElapsedEventHandler(ShutdownInTimerEvent);
 			ShutdownTimer.Enabled = true;
