@@ -40,22 +40,24 @@ namespace NorviRex.Tests
 		[Fact]
 		public void ConfigConvertsWhatItStoresAndReads()
 		{
-			RegistryKey Key = Config.HKCU.CreateSubKey(Config.ApplicationSubKey);
+			// A key opened afresh for each look: under Mono an open key misses what is written after
+			// another key of the same path was closed.
+			Func<RegistryKey> Key = () => Config.HKCU.CreateSubKey(Config.ApplicationSubKey);
 			Config.TimerMode = "AT";
-			Assert.Equal("at", Key.GetValue("TimerMode"));
+			Assert.Equal("at", Key().GetValue("TimerMode"));
 			Config.TimerMode = "In";
-			Assert.Equal("in", Key.GetValue("TimerMode"));
+			Assert.Equal("in", Key().GetValue("TimerMode"));
 			Config.TimerMode = "later";
-			Assert.Equal("now", Key.GetValue("TimerMode"));
+			Assert.Equal("now", Key().GetValue("TimerMode"));
 
 			Config.StartupAction = "Stand-By";
-			Assert.Equal("stand-by", Key.GetValue("StartupAction"));
-			Key.SetValue("StartupAction", "HIBERNATE");
+			Assert.Equal("stand-by", Key().GetValue("StartupAction"));
+			Key().SetValue("StartupAction", "HIBERNATE");
 			Assert.Equal("hibernate", Config.StartupAction);
 
-			Key.SetValue("Locked", 7);
+			Key().SetValue("Locked", 7);
 			Assert.True(Config.Locked);
-			Key.SetValue("NotifyFormMoveDelay", "soon");
+			Key().SetValue("NotifyFormMoveDelay", "soon");
 			Assert.Equal(10000, Config.NotifyFormMoveDelay);
 			Config.NotifyFormOpacity = 0.5;
 			Assert.Equal(0.5, Config.NotifyFormOpacity);

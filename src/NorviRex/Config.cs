@@ -45,29 +45,29 @@ namespace NorviRex
 		/// </summary>
 		private static int GetDWORD(Microsoft.Win32.RegistryKey FromRegistryKey, string ValueName)
 		{
-			Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey);
-			if(MyRegKey!=null)
-				return Convert.ToInt32( MyRegKey.GetValue( ValueName, 0) );
-			else
-				return 0;
+			using(Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey))
+				if(MyRegKey!=null)
+					return Convert.ToInt32( MyRegKey.GetValue( ValueName, 0) );
+				else
+					return 0;
 		}
 		/// <summary>
 		/// A stored string that is not a number makes Convert.ToInt32 throw FormatException.
 		/// </summary>
 		private static int GetDWORD(Microsoft.Win32.RegistryKey FromRegistryKey, string ValueName, int DefaultValue)
 		{
-			Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey);
-			if(MyRegKey!=null)
-				return Convert.ToInt32( MyRegKey.GetValue( ValueName, DefaultValue) );
-			else
-				return DefaultValue;
+			using(Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey))
+				if(MyRegKey!=null)
+					return Convert.ToInt32( MyRegKey.GetValue( ValueName, DefaultValue) );
+				else
+					return DefaultValue;
 		}
 		private static void SetDWORD(Microsoft.Win32.RegistryKey FromRegistryKey, string ValueName, int ValueData)
 		{
-			Microsoft.Win32.RegistryKey MyRegKey =
-				Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ApplicationSubKey);
-			if(MyRegKey!=null)
-				MyRegKey.SetValue(ValueName, ValueData );
+			using(Microsoft.Win32.RegistryKey MyRegKey =
+				Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ApplicationSubKey))
+				if(MyRegKey!=null)
+					MyRegKey.SetValue(ValueName, ValueData );
 		}
 		/// <summary>
 		/// A missing value gives an empty string, so callers can lowercase the result without a
@@ -75,32 +75,32 @@ namespace NorviRex
 		/// </summary>
 		private static string GetString(Microsoft.Win32.RegistryKey FromRegistryKey, string ValueName)
 		{
-			Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey);
-			if(MyRegKey!=null)
-				if(MyRegKey.GetValue( ValueName )!=null)
-					return MyRegKey.GetValue( ValueName ).ToString();
+			using(Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey))
+				if(MyRegKey!=null)
+					if(MyRegKey.GetValue( ValueName )!=null)
+						return MyRegKey.GetValue( ValueName ).ToString();
+					else
+						return string.Empty;
 				else
 					return string.Empty;
-			else
-				return string.Empty;
 		}
 		private static string GetString(Microsoft.Win32.RegistryKey FromRegistryKey, string ValueName, string DefaultValue)
 		{
-			Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey);
-			if(MyRegKey!=null)
-				if( MyRegKey.GetValue( ValueName ) != null )
-					return MyRegKey.GetValue( ValueName ).ToString();
+			using(Microsoft.Win32.RegistryKey MyRegKey = FromRegistryKey.CreateSubKey(ApplicationSubKey))
+				if(MyRegKey!=null)
+					if( MyRegKey.GetValue( ValueName ) != null )
+						return MyRegKey.GetValue( ValueName ).ToString();
+					else
+						return DefaultValue;
 				else
 					return DefaultValue;
-			else
-				return DefaultValue;
 		}
 		private static void SetString(Microsoft.Win32.RegistryKey FromRegistryKey, string ValueName, string ValueData)
 		{
-			Microsoft.Win32.RegistryKey MyRegKey =
-				Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ApplicationSubKey);
-			if(MyRegKey != null)
-				MyRegKey.SetValue(ValueName, ValueData);
+			using(Microsoft.Win32.RegistryKey MyRegKey =
+				Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ApplicationSubKey))
+				if(MyRegKey != null)
+					MyRegKey.SetValue(ValueName, ValueData);
 		}
 
 		/// <summary>
