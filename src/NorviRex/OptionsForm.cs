@@ -107,6 +107,9 @@ namespace NorviRex
 				// TimerMode is applied again last so it overrides the radio button chosen while
 				// "AtTime" was read, whatever order the names came back in.
 				if (MyRegKey.GetValue("TimerMode") != null) TimerOption("TimerMode", MyRegKey.GetValue("TimerMode").ToString());
+				// Repeat too, as a name read after it may have selected "now", which clears it.
+				if (!NowRadioButton.Checked && MyRegKey.GetValue("Repeat") != null) TimerOption("Repeat", MyRegKey.GetValue("Repeat").ToString());
+				MyRegKey.Close();
 			}
 		}
 		
