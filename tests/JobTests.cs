@@ -235,8 +235,8 @@ namespace NorviRex.Tests
 
 			Assert.True(WaitFor(() => Notification.Opacity < 1 && Status(Main).StartsWith("Standby in ")));
 			Assert.Equal(Status(Main), Notification.ShutdownLabel.Text);
-			Assert.Equal(Screen.PrimaryScreen.WorkingArea.Width - Notification.Width, Notification.Left);
-			Assert.Equal(Screen.PrimaryScreen.WorkingArea.Height - Notification.Height, Notification.Top);
+			Assert.Equal(Screen.PrimaryScreen.WorkingArea.Right - Notification.Width, Notification.Left);
+			Assert.Equal(Screen.PrimaryScreen.WorkingArea.Bottom - Notification.Height, Notification.Top);
 			Assert.Equal(0.75, Notification.Opacity);
 		}
 

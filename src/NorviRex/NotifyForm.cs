@@ -110,8 +110,8 @@ namespace NorviRex
 			MoveTimer.Enabled = false;
 			// Puts the window in the bottom-right corner of the primary working area. For example,
 			// a 1920x1040 area and a 240x95 window give Left 1680 and Top 945.
-			this.Left = Screen.PrimaryScreen.WorkingArea.Width - this.Width;
-			this.Top = Screen.PrimaryScreen.WorkingArea.Height - this.Height;
+			this.Left = Screen.PrimaryScreen.WorkingArea.Right - this.Width;
+			this.Top = Screen.PrimaryScreen.WorkingArea.Bottom - this.Height;
 			// The window stays fully opaque at screen center until this tick.
 			this.Opacity = Config.NotifyFormOpacity;
 		}
