@@ -8,12 +8,18 @@ namespace NorviRex
 		public void WriteEventLogEntry(string message, System.Diagnostics.EventLogEntryType type)
 		{
 			System.Diagnostics.EventLog MyEventLog = new System.Diagnostics.EventLog();
-			// If this source is not registered, WriteEntry tries to create it, which needs
-			// administrative rights.
-			MyEventLog.Source = Application.ProductName;
-			MyEventLog.WriteEntry(message, type);
-			MyEventLog.Close();
-			MyEventLog.Dispose();
+			try
+			{
+				// If this source is not registered, WriteEntry tries to create it, which needs
+				// administrative rights.
+				MyEventLog.Source = Application.ProductName;
+				MyEventLog.WriteEntry(message, type);
+			}
+			finally
+			{
+				MyEventLog.Close();
+				MyEventLog.Dispose();
+			}
 		}
 	}
 	public class ExceptionForm : System.Windows.Forms.Form
