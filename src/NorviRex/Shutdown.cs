@@ -13,7 +13,7 @@ namespace NorviRex
 	public struct Shutdown
 	{
 
-		#region Shutdown TimerTypes
+		#region Shutdown Actions
 		/// <summary>
 		/// Only these four values are handled by DoShutdown; any other value matches no case, so
 		/// only the optional exit runs.
@@ -59,8 +59,7 @@ namespace NorviRex
 		/// <param name="ExitAfterShutdown"></param>
 		public static void DoShutdown(ShutdownAction ShutdownHow, bool ExitAfterShutdown)
 		{
-			ShutdownAction ShutdownAs = ( ShutdownAction ) ShutdownHow;
-			switch(ShutdownAs)
+			switch(ShutdownHow)
 			{
 				case ShutdownAction.Shutdown:
 					// shutdown.exe with -s powers off and -t 00 sets a zero-second delay; -r on
@@ -111,10 +110,6 @@ namespace NorviRex
 
 		public static void DoShutdown(ShutdownAction ShutdownHow, DateTime AtDateTime, bool ExitAfterShutdown)
 		{
-
-			ShutdownTimedHow = ShutdownAction.Shutdown;
-			ShutdownTimedExitAfterShutdown = true;
-
 			double Milliseconds;
 			// A time of day already passed moves to that time tomorrow. For example, at 22:00 a
 			// request for 21:30 becomes 21:30 the next day.
@@ -136,9 +131,6 @@ namespace NorviRex
 
 		public static void DoShutdown(ShutdownAction ShutdownHow, double MillisecondsInterval, bool ExitAfterShutdown)
 		{
-
-			ShutdownTimedHow = ShutdownAction.Shutdown;
-			ShutdownTimedExitAfterShutdown = true;
 			ShutdownTimedMilliseconds = MillisecondsInterval;
 			ShutdownAtDateTime = DateTime.Now.AddMilliseconds(MillisecondsInterval);
 
