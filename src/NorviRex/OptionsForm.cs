@@ -19,7 +19,7 @@ namespace NorviRex
 		public RadioButton NowRadioButton;
 		CheckBox LockedCheckBox;
 		CheckBox OptionsTimerCheckBox;
-		GroupBox groupBox1;
+		GroupBox ShowGroupBox;
 		Label TimerHeaderLabel;
 		Button SaveOptionsButton;
 		TabPage NotificationTabPage;
@@ -27,7 +27,7 @@ namespace NorviRex
 		TabPage AdministratorTabPage;
 		public RadioButton InRadioButton;
 		TabPage TimerTabPage;
-		CheckBox checkBox1;
+		CheckBox NotificationWindowCheckBox;
 		Label NotificationDescriptionLabel;
 		Label NotificationHeaderLabel;
 		CheckBox OptionsNotificationCheckBox;
@@ -102,8 +102,7 @@ namespace NorviRex
 			RegistryKey MyRegKey = Registry.CurrentUser.CreateSubKey(Config.ApplicationSubKey);
 			if (MyRegKey != null)
 			{
-				string[] Vals = MyRegKey.GetValueNames();
-				foreach (string MyVal in Vals) TimerOption(MyVal, MyRegKey.GetValue(MyVal).ToString());
+				foreach (string MyVal in MyRegKey.GetValueNames()) TimerOption(MyVal, MyRegKey.GetValue(MyVal).ToString());
 				// TimerMode is applied again last so it overrides the radio button chosen while
 				// "AtTime" was read, whatever order the names came back in.
 				if (MyRegKey.GetValue("TimerMode") != null) TimerOption("TimerMode", MyRegKey.GetValue("TimerMode").ToString());
@@ -125,7 +124,7 @@ namespace NorviRex
 			this.OptionsNotificationCheckBox = new System.Windows.Forms.CheckBox();
 			this.NotificationHeaderLabel = new System.Windows.Forms.Label();
 			this.NotificationDescriptionLabel = new System.Windows.Forms.Label();
-			this.checkBox1 = new System.Windows.Forms.CheckBox();
+			this.NotificationWindowCheckBox = new System.Windows.Forms.CheckBox();
 			this.TimerTabPage = new System.Windows.Forms.TabPage();
 			this.InRadioButton = new System.Windows.Forms.RadioButton();
 			this.AdministratorTabPage = new System.Windows.Forms.TabPage();
@@ -133,7 +132,7 @@ namespace NorviRex
 			this.NotificationTabPage = new System.Windows.Forms.TabPage();
 			this.SaveOptionsButton = new System.Windows.Forms.Button();
 			this.TimerHeaderLabel = new System.Windows.Forms.Label();
-			this.groupBox1 = new System.Windows.Forms.GroupBox();
+			this.ShowGroupBox = new System.Windows.Forms.GroupBox();
 			this.OptionsTimerCheckBox = new System.Windows.Forms.CheckBox();
 			this.LockedCheckBox = new System.Windows.Forms.CheckBox();
 			this.NowRadioButton = new System.Windows.Forms.RadioButton();
@@ -148,7 +147,7 @@ namespace NorviRex
 			this.TimerTabPage.SuspendLayout();
 			this.AdministratorTabPage.SuspendLayout();
 			this.NotificationTabPage.SuspendLayout();
-			this.groupBox1.SuspendLayout();
+			this.ShowGroupBox.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.InMinutesUpDown)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -242,15 +241,15 @@ namespace NorviRex
 			this.NotificationDescriptionLabel.Text = "Both the notification area (normally bottom right on task bar) and a notificatio" +
 			"n window can be used.";
 			// 
-			// checkBox1
+			// NotificationWindowCheckBox
 			// 
-			this.checkBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+			this.NotificationWindowCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
-			this.checkBox1.Location = new System.Drawing.Point(16, 104);
-			this.checkBox1.Name = "checkBox1";
-			this.checkBox1.Size = new System.Drawing.Size(290, 24);
-			this.checkBox1.TabIndex = 0;
-			this.checkBox1.Text = "Show notification window before shutdown";
+			this.NotificationWindowCheckBox.Location = new System.Drawing.Point(16, 104);
+			this.NotificationWindowCheckBox.Name = "NotificationWindowCheckBox";
+			this.NotificationWindowCheckBox.Size = new System.Drawing.Size(290, 24);
+			this.NotificationWindowCheckBox.TabIndex = 0;
+			this.NotificationWindowCheckBox.Text = "Show notification window before shutdown";
 			// 
 			// TimerTabPage
 			// 
@@ -285,7 +284,7 @@ namespace NorviRex
 			// 
 			this.AdministratorTabPage.Controls.Add(this.AdminDescriptionLabel);
 			this.AdministratorTabPage.Controls.Add(this.AdminHeaderLabel);
-			this.AdministratorTabPage.Controls.Add(this.groupBox1);
+			this.AdministratorTabPage.Controls.Add(this.ShowGroupBox);
 			this.AdministratorTabPage.Controls.Add(this.LockedCheckBox);
 			this.AdministratorTabPage.Location = new System.Drawing.Point(4, 21);
 			this.AdministratorTabPage.Name = "AdministratorTabPage";
@@ -310,7 +309,7 @@ namespace NorviRex
 			// 
 			this.NotificationTabPage.Controls.Add(this.NotificationDescriptionLabel);
 			this.NotificationTabPage.Controls.Add(this.NotificationHeaderLabel);
-			this.NotificationTabPage.Controls.Add(this.checkBox1);
+			this.NotificationTabPage.Controls.Add(this.NotificationWindowCheckBox);
 			this.NotificationTabPage.Location = new System.Drawing.Point(4, 21);
 			this.NotificationTabPage.Name = "NotificationTabPage";
 			this.NotificationTabPage.Size = new System.Drawing.Size(316, 237);
@@ -344,21 +343,21 @@ namespace NorviRex
 			this.TimerHeaderLabel.Text = "Perform your shutdown action immediately, at a certain time or after a certain de" +
 			"lay.";
 			// 
-			// groupBox1
+			// ShowGroupBox
 			// 
-			this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+			this.ShowGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
 						| System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
-			this.groupBox1.Controls.Add(this.OptionsAdministratorCheckBox);
-			this.groupBox1.Controls.Add(this.OptionsTimerCheckBox);
-			this.groupBox1.Controls.Add(this.OptionsButtonCheckBox);
-			this.groupBox1.Controls.Add(this.OptionsNotificationCheckBox);
-			this.groupBox1.Location = new System.Drawing.Point(8, 128);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(296, 109);
-			this.groupBox1.TabIndex = 5;
-			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = "Show";
+			this.ShowGroupBox.Controls.Add(this.OptionsAdministratorCheckBox);
+			this.ShowGroupBox.Controls.Add(this.OptionsTimerCheckBox);
+			this.ShowGroupBox.Controls.Add(this.OptionsButtonCheckBox);
+			this.ShowGroupBox.Controls.Add(this.OptionsNotificationCheckBox);
+			this.ShowGroupBox.Location = new System.Drawing.Point(8, 128);
+			this.ShowGroupBox.Name = "ShowGroupBox";
+			this.ShowGroupBox.Size = new System.Drawing.Size(296, 109);
+			this.ShowGroupBox.TabIndex = 5;
+			this.ShowGroupBox.TabStop = false;
+			this.ShowGroupBox.Text = "Show";
 			// 
 			// OptionsTimerCheckBox
 			// 
@@ -499,7 +498,7 @@ namespace NorviRex
 			this.TimerTabPage.ResumeLayout(false);
 			this.AdministratorTabPage.ResumeLayout(false);
 			this.NotificationTabPage.ResumeLayout(false);
-			this.groupBox1.ResumeLayout(false);
+			this.ShowGroupBox.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.InMinutesUpDown)).EndInit();
 			this.ResumeLayout(false);
 
