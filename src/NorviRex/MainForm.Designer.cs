@@ -112,8 +112,6 @@ namespace NorviRex
 		public MainForm()
 		{
 			InitializeComponent();
-
-			System.Console.WriteLine(true);
 			
 			ShutdownEventLog.Source = "NorviRex";
 			
@@ -501,8 +499,7 @@ namespace NorviRex
 			}
 			else
 			{
-				DateTime Now = DateTime.Now;
-				TimeSpan RemainingTime = Shutdown.ShutdownAtDateTime - Now;
+				TimeSpan RemainingTime = Shutdown.ShutdownAtDateTime - DateTime.Now;
 				
 				string Message = "{0} in {1}:{2:00}";
 				if (RemainingTime.TotalSeconds < 2 * 60)
